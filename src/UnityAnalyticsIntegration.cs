@@ -1,0 +1,10 @@
+using UnityEngine;
+
+
+public class UnityAnalyticsIntegration : MonoBehaviour
+{
+    void Start ()
+    {
+        
+    }
+}
