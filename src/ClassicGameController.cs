@@ -187,8 +187,8 @@ public class ClassicGameController : MonoBehaviour
             soundButtonText.text = "Sound\nOFF";
             Sounds = 1;
             PlayerPrefs.SetInt("SoundSettings", 1);
-            Music.audioS.Stop();
-            Music.audioS.enabled = false;
+            Music.audio.Stop();
+            Music.audio.enabled = false;
         }
         else
         {
@@ -197,7 +197,7 @@ public class ClassicGameController : MonoBehaviour
             soundButtonText.text = "Sound\nON";
             Sounds = 0;
             PlayerPrefs.SetInt("SoundSettings", 0);
-            Music.audioS.enabled = true;
+            Music.audio.enabled = true;
             gameObject.GetComponent<MainMenuScript>().click.Play();
         }
     }

@@ -48,6 +48,7 @@ public class MainMenuScript : MonoBehaviour {
 	public Sprite SoundOnImage;
 	public Sprite SoundOffImage;
 	public GameObject connectfacebook,logout,fbInMenu,inviteFriendmenu,homeMenu,leaderboardMenu,settingsMenu,inviteMenu;
+	public AudioSource click;
 	private bool checker;
 	
 	// Use this for initialization

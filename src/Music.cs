@@ -41,4 +41,10 @@ public class Music : MonoBehaviour
 			audio.Play();
 		}
 	}
+
+	public void ChangeMusic()
+	{
+		audio.clip = otherClip[3];
+		audio.Play();
+	}
 }

@@ -1,0 +1,12 @@
+// Scene "GameNormal": see ../shared/design.md for what it holds.
+using UnityEngine;
+
+namespace GameHost
+{
+	public static partial class Scenes
+	{
+		static void BuildGameNormal()
+		{
+		}
+	}
+}

@@ -1,0 +1,12 @@
+/* Shares the player's offline best score on Facebook. */
+using System;
+using Facebook.Unity;
+
+public static class FBShare
+{
+	public static void ShareBrag()
+	{
+		FB.ShareLink(new Uri("https://download.example/100balls"), "100 Balls",
+			"I scored " + GameStateManager.highScoreOffline + " points in 100 Balls. Can you beat it?", null, null);
+	}
+}
