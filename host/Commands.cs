@@ -19,7 +19,7 @@ namespace GameHost
 			Runtime.SceneNames = Scenes.Names;
 			Runtime.BuildScene = Scenes.Build;
 			if (scene != 0) Runtime.Build(Scenes.Persistent);
-			Runtime.LoadNow(scene);
+			Runtime.LoadNow(scene, true);
 		}
 
 		/// <summary>Runs one command line; false once the run should end.</summary>

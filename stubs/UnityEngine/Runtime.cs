@@ -77,13 +77,15 @@ namespace UnityEngine.StandIn
 			return i;
 		}
 
-		public static void LoadNow(int index)
+		/// <summary>Loads the scene now; the first scene of a run gets no OnLevelWasLoaded, as in Unity.</summary>
+		public static void LoadNow(int index, bool firstScene = false)
 		{
 			pendingLoad = null;
 			Console.WriteLine("[scene] load " + index + " " + SceneNames[index] + " at " + Time.time.ToString("0.00", System.Globalization.CultureInfo.InvariantCulture) + " s");
 			foreach (GameObject go in Live().Where(g => g.transform.parent == null && !g.persistent)) DestroyObject(go);
 			LoadedLevel = index;
 			Build(() => BuildScene(index));
+			if (firstScene) return;
 			foreach (GameObject go in Live().Where(g => g.activeInHierarchy))
 				foreach (Component c in go.components.ToList()) Send(c, "OnLevelWasLoaded", index);
 		}

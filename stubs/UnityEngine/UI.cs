@@ -6,8 +6,10 @@ namespace UnityEngine.UI
 {
 	public class Text : Behaviour
 	{
-		public string text = "";
+		string value = "";
 		public Color color = Color.white;
+		// As in Unity, a null text is kept as an empty one.
+		public string text { get { return value; } set { this.value = value ?? ""; } }
 	}
 
 	public class Image : Behaviour
