@@ -62,9 +62,11 @@ namespace GameHost
 			Inactive(classic.pauseMenu, classic.loadingScreen, classic.extraballs40, classic.extraballs60, classic.extraballs80);
 			classic.balls = Enumerable.Range(0, 280).Select(i =>
 			{
-				GameObject group = i < 140 ? null : i < 180 ? classic.extraballs40 : i < 240 ? classic.extraballs60 : classic.extraballs80;
+				GameObject group = i < 100 ? null : i < 140 ? classic.extraballs40 : i < 200 ? classic.extraballs60 : classic.extraballs80;
 				GameObject ball = Make("Ball (" + (i + 1) + ")", "Ball", group);
-				ball.AddComponent<Rigidbody2D>().isKinematic = i < 140;
+				Rigidbody2D body = ball.AddComponent<Rigidbody2D>();
+				body.isKinematic = true;
+				body.simulated = i < 40;
 				ball.AddComponent<Collider2D>();
 				ball.AddComponent<SpriteRenderer>();
 				return ball;
@@ -114,6 +116,9 @@ namespace GameHost
 			shop.freeCoinsGUI.AddComponent<Collider2D>();
 			shop.freeCoinsShopGUI.tag = "FreeCoinsShop";
 			shop.freeCoinsShopGUI.AddComponent<Collider2D>();
+			foreach (GameObject shown in new[] { shop.howToPlay, shop.videoFinished, shop.gameModeGUI, shop.freeCoinsGUI, shop.freeCoinsShopGUI,
+				shop.musicOn, shop.musicOff, shop.sfxOn, shop.sfxOff, shop.googleLoggedIn, shop.googleNotLoggedIn })
+				shown.AddComponent<TextMesh>().text = shown.name;
 			Button("Close", shop.videoFinished);
 			Button("HowToClose", shop.howToPlay);
 			Inactive(shop.blueM, shop.orangeM, shop.pinkM, shop.purpleM, shop.redM, shop.fader, shop.videoFinished, shop.howToPlay, shop.gameModeGUI);
