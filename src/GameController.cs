@@ -521,6 +521,7 @@ public class GameController : MonoBehaviour {
 	public void Restart () {
 		Fader.FadeOut = true;
 		Fader.whatToDoNext = 2;
+		GameStateManager.Instance.StartGame ();
 		Analitika.LogEvent ( "Buttons", "Click", "Normal Game Restart Button", 1);
 	}
 

@@ -115,7 +115,7 @@ namespace UnityEngine
 
 		public static GameObject Find(string name)
 		{
-			return Runtime.Live().FirstOrDefault(go => go.name == name && go.activeInHierarchy);
+			return Runtime.Live().LastOrDefault(go => go.name == name && go.activeInHierarchy);
 		}
 
 		public void SendMessage(string method, object value) { foreach (Component c in components.ToList()) Runtime.Send(c, method, value); }
