@@ -26,25 +26,28 @@ namespace GameHost
 			Add<Fader>(Make("Fader")).overlay.color = Color.black;
 
 			// Bottom menu and Facebook (MainMenuScript, GameMenu, TempLead, Rotate).
-			MainMenuScript menu = Add<MainMenuScript>(camera);
 			GameMenu gameMenu = Add<GameMenu>(camera);
+			MainMenuScript menu = camera.AddComponent<MainMenuScript>();
 			menu.gameMenu = gameMenu;
+			menu.fbInMenu = gameMenu.LoginButton.gameObject;
+			menu.inviteFriendmenu = gameMenu.InviteFriendButton.gameObject;
+			Wire(menu);
 			foreach (GameObject button in new[] { menu.homeButton, menu.leaderboardButton, menu.shopButton, menu.settingsButton })
 				Make("RotatableObject", null, button).AddComponent<Animation>();
 			foreach (GameObject panel in new[] { menu.homeMenu, menu.leaderboardMenu, menu.settingsMenu })
 				panel.AddComponent<Animation>();
-			Under(menu.homeMenu, menu.playOptions, menu.multiplayerOptions);
+			foreach (GameObject label in new[] { menu.fbInMenu, menu.inviteFriendmenu, menu.connectfacebook, menu.logout, gameMenu.PaymentPanel }) label.AddComponent<Text>().text = label.name;
+			Under(menu.homeMenu, menu.playOptions, menu.multiplayerOptions, menu.fbInMenu, menu.inviteFriendmenu);
 			Under(menu.leaderboardMenu, menu.connecttofbleaderboardui, menu.alertui, menu.oflineScore, menu.onlineScore);
 			Under(menu.oflineScore, menu.score.gameObject, menu.level.gameObject);
 			Under(menu.onlineScore, menu.scoreOnline.gameObject);
 			Under(menu.settingsMenu, menu.soundText.gameObject, menu.soundImage.gameObject, menu.connectfacebook, menu.logout);
-			menu.fbInMenu.AddComponent<Button>();
 			TempLead lead = Add<TempLead>(Make("TempLead", null, menu.onlineScore));
 			Under(lead.gameObject, lead.ime.gameObject, lead.slika.gameObject);
 			gameMenu.LoadingText.AddComponent<Text>().text = "Loading...";
 			Rotate spinner = Add<Rotate>(Make("Rotate", null, gameMenu.LoadingText));
 			Inactive(menu.leaderboardMenu, menu.settingsMenu, menu.multiplayerOptions, menu.alertui, menu.onlineScore, menu.logout,
-				menu.inviteFriendmenu, menu.inviteMenu, gameMenu.LoadingText, gameMenu.InviteFriendButton.gameObject, gameMenu.PaymentPanel, spinner.button);
+				menu.inviteMenu, gameMenu.LoadingText, gameMenu.InviteFriendButton.gameObject, gameMenu.PaymentPanel, spinner.button);
 
 			// Classic round (ClassicGameController, CupsController, CupScript).
 			ClassicGameController classic = camera.AddComponent<ClassicGameController>();

@@ -1,9 +1,9 @@
 /*
  * Stand-in for the Facebook SDK (Facebook.Unity). Init succeeds at once. The login dialog is a
  * native dialog that the host answers (`alert 1` logs in, `alert 2` cancels); while it is open
- * the hide callback gets false, and true after. The graph answers for a local player: the name
- * from $FB_USER (default "Player"), a blank picture, no friends and no scores. Shares, app
- * requests, invites and app events print a line and report success.
+ * the hide callback gets false, and true after. The graph answers a frame later, as over a network,
+ * for a local player: the name from $FB_USER (default "Player"), a blank picture, no friends and no
+ * scores. Shares, app requests, invites and app events print a line and report success.
  */
 using System;
 using System.Collections.Generic;
@@ -86,7 +86,19 @@ namespace Facebook.Unity
 			else if (query.StartsWith("/me/picture")) result.Texture = new Texture2D(UserName);
 			else if (query.StartsWith("/me?")) { result.ResultDictionary["id"] = PlayerId; result.ResultDictionary["first_name"] = UserName; }
 			else result.ResultDictionary["data"] = new List<object>();
-			if (callback != null) callback(result);
+			var answer = new GameObject("FacebookGraph");
+			UnityEngine.Object.DontDestroyOnLoad(answer);
+			answer.AddComponent<GraphAnswer>().answer = () => { if (callback != null) callback(result); };
+		}
+
+		class GraphAnswer : MonoBehaviour
+		{
+			internal Action answer;
+			void Update()
+			{
+				Destroy(gameObject);
+				answer();
+			}
 		}
 
 		public static void ShareLink(Uri contentURL, string contentTitle, string contentDescription, Uri photoURL, FacebookDelegate<IShareResult> callback)
