@@ -79,16 +79,16 @@ namespace GameHost
 			return script;
 		}
 
-		/// <summary>The child of that name anywhere below the object.</summary>
-		public static GameObject Child(GameObject go, string name)
+		/// <summary>Puts the objects under a parent, as the scene's hierarchy has them.</summary>
+		public static void Under(GameObject parent, params GameObject[] children)
 		{
-			foreach (Transform t in Enumerable.Range(0, go.transform.childCount).Select(i => go.transform.GetChild(i)))
-			{
-				if (t.name == name) return t.gameObject;
-				GameObject found = Child(t.gameObject, name);
-				if (found != null) return found;
-			}
-			return null;
+			foreach (GameObject child in children) child.transform.parent = parent.transform;
+		}
+
+		/// <summary>Objects that the scene holds inactive.</summary>
+		public static void Inactive(params GameObject[] objects)
+		{
+			foreach (GameObject go in objects) go.SetActive(false);
 		}
 
 		/// <summary>A tappable object: a collider, named and tagged alike.</summary>

@@ -33,8 +33,7 @@ namespace GameHost
 				Button("Quit", menu);
 				menu.SetActive(false);
 			}
-			foreach (GameObject hidden in new[] { controller.tilt, controller.scoreFinalText, controller.levelFinalText, controller.bestText })
-				hidden.SetActive(false);
+			Inactive(controller.tilt, controller.scoreFinalText, controller.levelFinalText, controller.bestText);
 
 			foreach (string cup in new[] { "Cup", "CupGreen", "CupBlue", "CupOrange", "CupPink", "CupPurple", "CupRed" })
 			{

@@ -126,15 +126,5 @@ namespace GameHost
 			Button("HowToClose", shop.howToPlay);
 			Inactive(shop.blueM, shop.orangeM, shop.pinkM, shop.purpleM, shop.redM, shop.fader, shop.videoFinished, shop.howToPlay, shop.gameModeGUI);
 		}
-
-		static void Under(GameObject parent, params GameObject[] children)
-		{
-			foreach (GameObject child in children) child.transform.parent = parent.transform;
-		}
-
-		static void Inactive(params GameObject[] objects)
-		{
-			foreach (GameObject go in objects) go.SetActive(false);
-		}
 	}
 }

@@ -13,13 +13,14 @@ namespace GameHost
 			MainMenuScript menu = Add<MainMenuScript>(game);
 			Make("RotatableObject", null, menu.homeButton).AddComponent<Animation>();
 			menu.homeMenu.AddComponent<Animation>();
-			Under(menu.leaderboardMenu.transform, menu.score, menu.level, menu.scoreOnline);
-			Under(menu.settingsMenu.transform, menu.soundText, menu.soundImage);
-			foreach (GameObject panel in new[] { menu.leaderboardMenu, menu.settingsMenu, menu.multiplayerOptions }) panel.SetActive(false);
+			Under(menu.leaderboardMenu, menu.score.gameObject, menu.level.gameObject, menu.scoreOnline.gameObject);
+			Under(menu.settingsMenu, menu.soundText.gameObject, menu.soundImage.gameObject);
+			Inactive(menu.leaderboardMenu, menu.settingsMenu, menu.multiplayerOptions);
 			PVPGameController pvp = Add<PVPGameController>(game);
 			// The main canvas holds the menu and the game-over panel; the round hides it.
-			Under(pvp.mainCanvasControl, pvp.mainMenuAnimation, pvp.gameOverPlayer1Total, pvp.gameOverPlayer2Total, pvp.gameOverText1, pvp.gameOverText2);
-			Under(pvp.mainMenuAnimation, pvp.menuPlayer1Total, pvp.menuPlayer2Total);
+			Under(pvp.mainCanvasControl.gameObject, pvp.mainMenuAnimation.gameObject, pvp.gameOverPlayer1Total.gameObject, pvp.gameOverPlayer2Total.gameObject,
+				pvp.gameOverText1.gameObject, pvp.gameOverText2.gameObject);
+			Under(pvp.mainMenuAnimation.gameObject, pvp.menuPlayer1Total.gameObject, pvp.menuPlayer2Total.gameObject);
 			pvp.scorePlayer1Text.text = pvp.scorePlayer2Text.text = "0";
 			pvp.ballsLeftPlayer1Text.text = pvp.ballsLeftPlayer2Text.text = "50";
 			pvp.levelPlayer1Text.text = pvp.levelPlayer2Text.text = "Level 1";
@@ -54,11 +55,6 @@ namespace GameHost
 			GameObject app = Make("AppManager");
 			app.AddComponent<AdMobController>();
 			app.AddComponent<AppManager>();
-
-			static void Under(Component parent, params Component[] items)
-			{
-				foreach (Component item in items) item.transform.parent = parent.transform;
-			}
 
 			// A player's 50 queued balls: kinematic until released, yellow as colour 0's balls are.
 			static GameObject[] Balls(string name, string tag, Vector3 start)
