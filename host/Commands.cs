@@ -19,6 +19,7 @@ namespace GameHost
 			Runtime.SceneNames = Scenes.Names;
 			Runtime.BuildScene = Scenes.Build;
 			if (scene != 0) Runtime.Build(Scenes.Persistent);
+			if (Scenes.Names[scene] == "Game") GameStateManager.Instance.StartGame(); // as the main menu's Play does
 			Runtime.LoadNow(scene, true);
 		}
 

@@ -30,7 +30,7 @@ public class AppManager : MonoBehaviour
         PlayerPrefs.SetInt("RateMyAppStarts", starts);
         if (starts == 3)
         {
-            MobileNative.Alert("Enjoying 100 Balls?", "Please take a moment to rate it.", "Rate", delegate ()
+            MobileNative.Alert("Enjoying the game?", "Please take a moment to rate it.", "Rate", delegate ()
             {
                 Application.OpenURL("market://details?id=com.example.game100balls");
             }, "No, thanks", null);

@@ -23,7 +23,7 @@ public class CupScriptMultiplayer : MonoBehaviour {
         gameController = GetComponentInParent<GameControllerOfflineMultiplayer>();
         multiplier = gameController.scoreMultiplier;
 
-        sounds = PlayerPrefs.GetInt("Sounds");
+        sounds = PlayerPrefs.GetInt("SoundSettings");
 
         tempcol = (Color32)pointMesh.color;
         pointMesh.text = string.Empty;

@@ -5,6 +5,6 @@ public static class FBRequest
 {
 	public static void RequestChallenge(int level)
 	{
-		FB.AppRequest("I reached level " + level + " in 100 Balls. Can you beat it?", null, null, null, null, "challenge," + level, "Challenge", null);
+		FB.AppRequest("I reached level " + level + " in the game. Can you beat it?", null, null, null, null, "challenge," + level, "Challenge", null);
 	}
 }

@@ -6,7 +6,7 @@ public static class FBShare
 {
 	public static void ShareBrag()
 	{
-		FB.ShareLink(new Uri("https://download.example/100balls"), "100 Balls",
-			"I scored " + GameStateManager.highScoreOffline + " points in 100 Balls. Can you beat it?", null, null);
+		FB.ShareLink(new Uri("https://download.example/100balls"), "The game",
+			"I scored " + GameStateManager.highScoreOffline + " points in the game. Can you beat it?", null, null);
 	}
 }

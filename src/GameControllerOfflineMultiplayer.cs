@@ -208,6 +208,7 @@ public class GameControllerOfflineMultiplayer : MonoBehaviour {
 	public GameObject everyplaySprite;
 	
 	void Start () {
+		sounds = PlayerPrefs.GetInt ("SoundSettings");
 	}
 	
 	void StartButtonPressed () {

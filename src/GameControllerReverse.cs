@@ -86,8 +86,8 @@ public class GameControllerReverse : MonoBehaviour {
 
 		Time.timeScale = 1f;
 
-		sfx = PlayerPrefs.GetInt ("SFXSounds");
-		musicInt = PlayerPrefs.GetInt ("MusicSounds");
+		sfx = PlayerPrefs.GetInt ("SFXControl");
+		musicInt = PlayerPrefs.GetInt ("MusicControl");
 
 		PlayerPrefs.SetFloat ("Speed", 0f);
 		

@@ -12,12 +12,24 @@ public class GameNormalTests
 	public void ScoringPastALevelUpAndLosingTheLastBallEndsWithANewPersonalBest()
 	{
 		using var play = new Play("GameNormal");
-		play.Run("wait 2.1", "tap Play");
+		PlayerPrefs.SetInt("SFXControl", 1);
+		PlayerPrefs.SetInt("MusicControl", 1);
+		Transform cup = GameObject.Find("CupBlue").transform;
+		float x = cup.position.x;
+		play.Run("wait 2.1");
+		Assert.True(Controller.music.activeSelf);
+		Assert.Equal(1, Controller.sfx);
+		Assert.Equal(x, cup.position.x);
+		play.Run("tap Play", "wait 1");
 		Assert.True(Controller.black.color.a < 0.01f);
 		Assert.Equal("1.2", play.Pref("Speed"));
+		Assert.Equal(1.2, x - (x = cup.position.x), 1);
 		Assert.Contains("Levelup", play.Run(Times(40, "trigger CupGreen Ball", "wait 0.1")));
 		Assert.Equal("Level 2", play.Shown("levelText"));
 		Assert.Equal(1.3, double.Parse(play.Pref("Speed"), System.Globalization.CultureInfo.InvariantCulture), 4);
+		x = cup.position.x;
+		play.Run("wait 1");
+		Assert.Equal(1.3, x - cup.position.x, 1);
 		string printed = play.Run(Times(100, "trigger Floor Ball", "wait 3"));
 		Assert.Equal("NEW PERSONAL BEST!", play.Shown("bestText"));
 		Assert.Equal("40", play.Shown("scoreFinalText"));
@@ -33,11 +45,14 @@ public class GameNormalTests
 		using var play = new Play("GameNormal");
 		PlayerPrefs.SetInt("NormalScore", 30);
 		PlayerPrefs.SetInt("NormalLevel", 6);
+		PlayerPrefs.SetInt("SFXControl", 0);
+		PlayerPrefs.SetInt("MusicControl", 0);
 		string[] printed = new string[3];
 		for (int game = 0; game < 3; game++)
 		{
 			if (game > 0) play.Start("GameNormal");
 			play.Run("wait 0.1");
+			Assert.False(Controller.music.activeSelf);
 			printed[game] = play.Run(Times(100, "trigger Floor Ball", "wait 3"));
 			Assert.Equal("Best score:  10 / Level 2", play.Shown("bestText"));
 			Assert.Equal(game == 2 ? "0" : "" + (game + 1), play.Pref("ChartBOOSTAds"));

@@ -7,11 +7,9 @@ using Xunit;
 
 public class GameTests
 {
-	// The main menu's Play starts GameStateManager's round before it loads the scene.
 	static Play NewGame(bool openDoors = true)
 	{
 		var play = new Play("Game");
-		GameStateManager.Instance.StartGame();
 		play.Run("wait 0.1");
 		if (openDoors) play.Run("click GameController.OpenDoors", "wait 1");
 		return play;

@@ -19,6 +19,7 @@ public class MultiplayerTests
 	public void ARoundReleasesBallsScoresBothPlayersAndRaisesTheSharedLevel()
 	{
 		using var play = new Play("Multiplayer");
+		PlayerPrefs.SetInt("SoundSettings", 0);
 		play.Run(Controller + "OpenDoorsPlayer1", "wait 0.5");
 		Assert.False(Held("Ball (26)") || Held("Ball1 (26)"));
 		Assert.True(Held("Ball (27)") && Held("Ball1 (27)"));
@@ -30,6 +31,7 @@ public class MultiplayerTests
 		play.Run("trigger Cup0(Clone) \"Ball1 (18)\"");
 		Assert.Equal(("5", "4"), (play.Shown("scoreTextPlayer1"), play.Shown("scoreTextPlayer2")));
 		Assert.Equal(("Level 2", "Level 2"), (play.Shown("levelTextPlayer1"), play.Shown("levelTextPlayer2")));
+		Assert.True(Round().levelUpSource.isPlaying && Cups("Cup0(Clone)").Any(c => c.GetComponent<AudioSource>().isPlaying));
 		Assert.Equal(new[] { -1.6f, 1.6f }, Cups("Cup0(Clone)").Select(c => c.GetComponent<Rigidbody2D>().velocity.x));
 		play.Run("wait 2");
 		Assert.Equal(4, Cups("Cup0(Clone)").Length);
@@ -86,6 +88,7 @@ public class MultiplayerTests
 	{
 		using var play = new Play("Multiplayer");
 		GameControllerOfflineMultiplayer round = Round();
+		PlayerPrefs.SetInt("SoundSettings", 1);
 		play.Run(Controller + "OpenDoorsPlayer1", "wait 0.1");
 		SpriteRenderer[] green = { GameObject.Find("Ball (30)").GetComponent<SpriteRenderer>(), GameObject.Find("Ball1 (30)").GetComponent<SpriteRenderer>() };
 		foreach (SpriteRenderer ball in green) ball.color = new Color32(154, 216, 36, 255);
@@ -98,5 +101,9 @@ public class MultiplayerTests
 		play.Run("wait 0.1", "trigger Cup2(Clone) \"Ball (31)\"");
 		Assert.True(GameObject.Find("Ball (31)").GetComponent<SpriteRenderer>().color == new Color32(238, 119, 11, 255));
 		Assert.Equal(5, round.scorePlayer1);
+		round.ballCounterForLevel = 40;
+		play.Run("trigger Cup0(Clone) \"Ball (32)\"");
+		Assert.Equal("Level 2", play.Shown("levelTextPlayer1"));
+		Assert.False(round.levelUpSource.isPlaying || Cups("Cup0(Clone)").Concat(Cups("Cup2(Clone)")).Any(c => c.GetComponent<AudioSource>().isPlaying));
 	}
 }

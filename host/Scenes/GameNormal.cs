@@ -40,6 +40,7 @@ namespace GameHost
 				GameObject go = Make(cup, cup);
 				go.AddComponent<SpriteRenderer>();
 				go.AddComponent<Collider2D>();
+				go.AddComponent<Rigidbody2D>();
 				go.AddComponent<CupScriptReverse>().gameController = controller;
 			}
 			GameObject floor = Make("Floor");

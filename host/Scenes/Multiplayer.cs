@@ -18,9 +18,9 @@ namespace GameHost
 				cup.AddComponent<Rigidbody2D>();
 				cup.AddComponent<Collider2D>();
 				cup.AddComponent<SpriteRenderer>();
-				cup.AddComponent<AudioSource>();
+				cup.AddComponent<AudioSource>().clip = new AudioClip("cup", 1);
 			})).ToArray();
-			Wire(controller);
+			Wire(controller).levelUpSource.clip = new AudioClip("levelUp", 1);
 			controller.doorOpenedPlayer1.SetActive(false);
 			controller.doorOpenedPlayer2.SetActive(false);
 			// Both panels hidden, so that a door press starts the round.
