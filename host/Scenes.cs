@@ -51,7 +51,7 @@ namespace GameHost
 		/// <summary>
 		/// Adds the script (or, with Wire, takes one added) and gives each of its public engine fields that is still empty an object
 		/// of the field's name under the script's object (a blank asset for sprites, clips and
-		/// textures). Fields naming the game's own scripts and arrays are left to the builder.
+		/// textures; an audio source gets a blank clip). Fields naming the game's own scripts and arrays are left to the builder.
 		/// </summary>
 		public static T Add<T>(GameObject go) where T : MonoBehaviour
 		{
@@ -73,7 +73,9 @@ namespace GameHost
 				{
 					GameObject holder = Make(f.Name, null, go);
 					if (t == typeof(Button)) holder.AddComponent<Image>();
-					f.SetValue(script, holder.AddComponent(t));
+					Component component = holder.AddComponent(t);
+					if (component is AudioSource source) source.clip = new AudioClip(f.Name, 1);
+					f.SetValue(script, component);
 				}
 			}
 			return script;

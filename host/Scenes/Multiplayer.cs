@@ -20,7 +20,7 @@ namespace GameHost
 				cup.AddComponent<SpriteRenderer>();
 				cup.AddComponent<AudioSource>().clip = new AudioClip("cup", 1);
 			})).ToArray();
-			Wire(controller).levelUpSource.clip = new AudioClip("levelUp", 1);
+			Wire(controller);
 			controller.doorOpenedPlayer1.SetActive(false);
 			controller.doorOpenedPlayer2.SetActive(false);
 			// Both panels hidden, so that a door press starts the round.
