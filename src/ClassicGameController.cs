@@ -367,6 +367,7 @@ public class ClassicGameController : MonoBehaviour
             {
                 StartCoroutine(ShowInterstitial());
                 ads = 0;
+                PlayerPrefs.SetInt("Ads", ads);
             }
 
         }

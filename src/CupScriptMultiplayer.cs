@@ -148,7 +148,7 @@ public class CupScriptMultiplayer : MonoBehaviour {
                     pointMesh.color = tempcol;
 
 
-                StopCoroutine(TempPointFade());
+                StopAllCoroutines();
                     StartCoroutine(TempPointFade());
 
                 }
@@ -165,7 +165,7 @@ public class CupScriptMultiplayer : MonoBehaviour {
                     pointMesh.color = tempcol;
 
 
-                StopCoroutine(TempPointFade());
+                StopAllCoroutines();
                     StartCoroutine(TempPointFade());
                 }
                 else if (other.GetComponent<SpriteRenderer>().color == new Color32(238, 119, 11, 255))
@@ -181,7 +181,7 @@ public class CupScriptMultiplayer : MonoBehaviour {
                     pointMesh.color = tempcol;
 
 
-                StopCoroutine(TempPointFade());
+                StopAllCoroutines();
                     StartCoroutine(TempPointFade());
                 }
                 else if (other.GetComponent<SpriteRenderer>().color == new Color32(0, 178, 255, 255))
@@ -196,7 +196,7 @@ public class CupScriptMultiplayer : MonoBehaviour {
                     pointMesh.color = tempcol;
 
 
-                StopCoroutine(TempPointFade());
+                StopAllCoroutines();
                     StartCoroutine(TempPointFade());
                 }
                 else if (other.GetComponent<SpriteRenderer>().color == new Color32(223, 66, 149, 255))
@@ -211,7 +211,7 @@ public class CupScriptMultiplayer : MonoBehaviour {
                     pointMesh.color = tempcol;
 
 
-                StopCoroutine(TempPointFade());
+                StopAllCoroutines();
                     StartCoroutine(TempPointFade());
                 }
                 else if (other.GetComponent<SpriteRenderer>().color == new Color32(0, 160, 0, 255))
@@ -226,7 +226,7 @@ public class CupScriptMultiplayer : MonoBehaviour {
                     pointMesh.color = tempcol;
 
 
-                StopCoroutine(TempPointFade());
+                StopAllCoroutines();
                     StartCoroutine(TempPointFade());
                 }
                 else if (other.GetComponent<SpriteRenderer>().color == new Color32(32, 181, 188, 255))
@@ -242,7 +242,7 @@ public class CupScriptMultiplayer : MonoBehaviour {
                     pointMesh.color = tempcol;
 
 
-                StopCoroutine(TempPointFade());
+                StopAllCoroutines();
                     StartCoroutine(TempPointFade());
 
                 }
@@ -258,7 +258,7 @@ public class CupScriptMultiplayer : MonoBehaviour {
                     pointMesh.color = tempcol;
 
 
-                StopCoroutine(TempPointFade());
+                StopAllCoroutines();
                     StartCoroutine(TempPointFade());
                 }
                 else if (other.GetComponent<SpriteRenderer>().color == new Color32(33, 221, 135, 255))
@@ -273,7 +273,7 @@ public class CupScriptMultiplayer : MonoBehaviour {
                     pointMesh.color = tempcol;
 
 
-                StopCoroutine(TempPointFade());
+                StopAllCoroutines();
                     StartCoroutine(TempPointFade());
                 }
                 else if (other.GetComponent<SpriteRenderer>().color == new Color32(255, 186, 0, 255))
@@ -288,7 +288,7 @@ public class CupScriptMultiplayer : MonoBehaviour {
                     pointMesh.color = tempcol;
 
 
-                StopCoroutine(TempPointFade());
+                StopAllCoroutines();
                     StartCoroutine(TempPointFade());
                 }
                 else if (other.GetComponent<SpriteRenderer>().color == new Color32(39, 117, 253, 255))
@@ -303,7 +303,7 @@ public class CupScriptMultiplayer : MonoBehaviour {
                     pointMesh.color = tempcol;
 
 
-                StopCoroutine(TempPointFade());
+                StopAllCoroutines();
                     StartCoroutine(TempPointFade());
                 }
                 else if (other.GetComponent<SpriteRenderer>().color == new Color32(147, 47, 255, 255))
@@ -318,7 +318,7 @@ public class CupScriptMultiplayer : MonoBehaviour {
                     pointMesh.color = tempcol;
 
 
-                StopCoroutine(TempPointFade());
+                StopAllCoroutines();
                     StartCoroutine(TempPointFade());
                 }
                 else if (other.GetComponent<SpriteRenderer>().color == new Color32(221, 67, 52, 255))
@@ -333,7 +333,7 @@ public class CupScriptMultiplayer : MonoBehaviour {
                     pointMesh.color = tempcol;
 
 
-                StopCoroutine(TempPointFade());
+                StopAllCoroutines();
                     StartCoroutine(TempPointFade());
                 }
                 else if (other.GetComponent<SpriteRenderer>().color == new Color32(255, 255, 255, 255))
@@ -348,7 +348,7 @@ public class CupScriptMultiplayer : MonoBehaviour {
                     pointMesh.color = tempcol;
 
 
-                StopCoroutine(TempPointFade());
+                StopAllCoroutines();
                     StartCoroutine(TempPointFade());
                 }
 
@@ -365,7 +365,7 @@ public class CupScriptMultiplayer : MonoBehaviour {
                     pointMesh.color =tempcol;
 
 
-                StopCoroutine(TempPointFade());
+                StopAllCoroutines();
                     StartCoroutine(TempPointFade());
                 }
 
@@ -400,7 +400,7 @@ public class CupScriptMultiplayer : MonoBehaviour {
                 pointMesh.color = tempcol;
 
 
-                StopCoroutine(TempPointFade());
+                StopAllCoroutines();
                 StartCoroutine(TempPointFade());
 
             }
@@ -417,7 +417,7 @@ public class CupScriptMultiplayer : MonoBehaviour {
                 pointMesh.color = tempcol;
 
 
-                StopCoroutine(TempPointFade());
+                StopAllCoroutines();
                 StartCoroutine(TempPointFade());
             }
             else if (other.GetComponent<SpriteRenderer>().color == new Color32(238, 119, 11, 255))
@@ -433,7 +433,7 @@ public class CupScriptMultiplayer : MonoBehaviour {
                 pointMesh.color = tempcol;
 
 
-                StopCoroutine(TempPointFade());
+                StopAllCoroutines();
                 StartCoroutine(TempPointFade());
             }
             else if (other.GetComponent<SpriteRenderer>().color == new Color32(0, 178, 255, 255))
@@ -448,7 +448,7 @@ public class CupScriptMultiplayer : MonoBehaviour {
                 pointMesh.color = tempcol;
 
 
-                StopCoroutine(TempPointFade());
+                StopAllCoroutines();
                 StartCoroutine(TempPointFade());
             }
             else if (other.GetComponent<SpriteRenderer>().color == new Color32(223, 66, 149, 255))
@@ -463,7 +463,7 @@ public class CupScriptMultiplayer : MonoBehaviour {
                 pointMesh.color = tempcol;
 
 
-                StopCoroutine(TempPointFade());
+                StopAllCoroutines();
                 StartCoroutine(TempPointFade());
             }
             else if (other.GetComponent<SpriteRenderer>().color == new Color32(0, 160, 0, 255))
@@ -478,7 +478,7 @@ public class CupScriptMultiplayer : MonoBehaviour {
                 pointMesh.color = tempcol;
 
 
-                StopCoroutine(TempPointFade());
+                StopAllCoroutines();
                 StartCoroutine(TempPointFade());
             }
             else if (other.GetComponent<SpriteRenderer>().color == new Color32(32, 181, 188, 255))
@@ -494,7 +494,7 @@ public class CupScriptMultiplayer : MonoBehaviour {
                 pointMesh.color = tempcol;
 
 
-                StopCoroutine(TempPointFade());
+                StopAllCoroutines();
                 StartCoroutine(TempPointFade());
 
             }
@@ -510,7 +510,7 @@ public class CupScriptMultiplayer : MonoBehaviour {
                 pointMesh.color = tempcol;
 
 
-                StopCoroutine(TempPointFade());
+                StopAllCoroutines();
                 StartCoroutine(TempPointFade());
             }
             else if (other.GetComponent<SpriteRenderer>().color == new Color32(33, 221, 135, 255))
@@ -525,7 +525,7 @@ public class CupScriptMultiplayer : MonoBehaviour {
                 pointMesh.color = tempcol;
 
 
-                StopCoroutine(TempPointFade());
+                StopAllCoroutines();
                 StartCoroutine(TempPointFade());
             }
             else if (other.GetComponent<SpriteRenderer>().color == new Color32(255, 186, 0, 255))
@@ -540,7 +540,7 @@ public class CupScriptMultiplayer : MonoBehaviour {
                 pointMesh.color = tempcol;
 
 
-                StopCoroutine(TempPointFade());
+                StopAllCoroutines();
                 StartCoroutine(TempPointFade());
             }
             else if (other.GetComponent<SpriteRenderer>().color == new Color32(39, 117, 253, 255))
@@ -555,7 +555,7 @@ public class CupScriptMultiplayer : MonoBehaviour {
                 pointMesh.color = tempcol;
 
 
-                StopCoroutine(TempPointFade());
+                StopAllCoroutines();
                 StartCoroutine(TempPointFade());
             }
             else if (other.GetComponent<SpriteRenderer>().color == new Color32(147, 47, 255, 255))
@@ -570,7 +570,7 @@ public class CupScriptMultiplayer : MonoBehaviour {
                 pointMesh.color = tempcol;
 
 
-                StopCoroutine(TempPointFade());
+                StopAllCoroutines();
                 StartCoroutine(TempPointFade());
             }
             else if (other.GetComponent<SpriteRenderer>().color == new Color32(221, 67, 52, 255))
@@ -585,7 +585,7 @@ public class CupScriptMultiplayer : MonoBehaviour {
                 pointMesh.color = tempcol;
 
 
-                StopCoroutine(TempPointFade());
+                StopAllCoroutines();
                 StartCoroutine(TempPointFade());
             }
             else if (other.GetComponent<SpriteRenderer>().color == new Color32(255, 255, 255, 255))
@@ -600,7 +600,7 @@ public class CupScriptMultiplayer : MonoBehaviour {
                 pointMesh.color = tempcol;
 
 
-                StopCoroutine(TempPointFade());
+                StopAllCoroutines();
                 StartCoroutine(TempPointFade());
             }
 
@@ -617,7 +617,7 @@ public class CupScriptMultiplayer : MonoBehaviour {
                 pointMesh.color = tempcol;
 
 
-                StopCoroutine(TempPointFade());
+                StopAllCoroutines();
                 StartCoroutine(TempPointFade());
             }
         }

@@ -168,7 +168,9 @@ public class GameMenu : MonoBehaviour
 	if(GameStateManager.isLoadingScores)
 	{
 	LoadingText.SetActive(false);
-	StopCoroutine(Camera.main.GetComponent<MainMenuScript>().LeaderboardC());
+	MainMenuScript menu = Camera.main.GetComponent<MainMenuScript>();
+	menu.StopCoroutine(menu.leaderboardSwitch);
+	menu.leaderboardSwitch = null;
 	}
 	LoadingText.SetActive(false);
 	}

@@ -172,7 +172,7 @@ public class GameStateManager : MonoBehaviour
 		if (FB.IsLoggedIn && Instance.highScore != null && Instance.highScore.Value < Instance.score) {
 			Debug.Log("Player has new high score :" + Instance.score);
 			Instance.highScore = Instance.score;
-			highScoreOffline = Instance.score;
+			highScoreOffline = System.Math.Max(highScoreOffline, Instance.score);
 			PlayerPrefs.SetInt("100BallzOfflineBestScore",highScoreOffline);
 			
 		}

@@ -166,11 +166,11 @@ public class MainMenu : MonoBehaviour
 		//denarcki
 		money = PlayerPrefs.GetInt ("BallsMoney");
 	
-		//zacne spawnat zogice
-		StartCoroutine (SpawnBalls (0));
-
 		//shop stevilke
 		colorSpawn = PlayerPrefs.GetInt ("Cups");
+
+		//zacne spawnat zogice
+		StartCoroutine (SpawnBalls (0));
 
 		//za notranje highscore stevilke
 		bestScoreNormal = PlayerPrefs.GetInt ("NormalModeBScore");

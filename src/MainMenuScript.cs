@@ -50,6 +50,8 @@ public class MainMenuScript : MonoBehaviour {
 	public GameObject connectfacebook,logout,fbInMenu,inviteFriendmenu,homeMenu,leaderboardMenu,settingsMenu,inviteMenu;
 	public AudioSource click;
 	private bool checker;
+	/// <summary>The running leaderboard switch, kept so GameMenu.Return can stop it.</summary>
+	public Coroutine leaderboardSwitch;
 	
 	// Use this for initialization
 	void Start () {
@@ -97,8 +99,8 @@ public class MainMenuScript : MonoBehaviour {
 		}
 	}
 	public void LeaderboardButton(){
-	if(!leaderboardMenu.activeSelf){
-			StartCoroutine(LeaderboardC());
+	if(!leaderboardMenu.activeSelf && leaderboardSwitch == null){
+			leaderboardSwitch = StartCoroutine(LeaderboardC());
 			Analitika.LogEvent("Buttons", "Click", "Bottom Leaderboard Button", 1);
 		}
 	}
@@ -273,6 +275,7 @@ public class MainMenuScript : MonoBehaviour {
 			
 		homeMenu.SetActive(false);
 		settingsMenu.SetActive(false);
+		leaderboardSwitch = null;
 
 	}
 	

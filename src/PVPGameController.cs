@@ -342,7 +342,7 @@ public class PVPGameController : MonoBehaviour
 
             // Unless the "adsi" flag is set, the ad counter is kept across sessions. From a stored
             // 0, the first round's end requests an interstitial, and the second requests one,
-            // shows it after 0.5 s and resets the in-memory count to 0.
+            // shows it after 0.5 s and resets the stored count to 0.
             if (ObscuredPrefs.GetBool("adsi") == false)
             {
                 ads++;
@@ -361,6 +361,7 @@ public class PVPGameController : MonoBehaviour
                 {
                     StartCoroutine(ShowInterstitial());
                     ads = 0;
+                    PlayerPrefs.SetInt("Ads", ads);
                 }
             }
 

@@ -32,6 +32,11 @@ public class ClassicTests
 		Assert.Contains("[scene] load 1 MainMenu", play.Run("alert 1", "wait 0.1"));
 		Assert.Equal("2", play.Shown("bestScoreText"));
 		Assert.Equal("Level 1", play.Shown("bestLevelText"));
+
+		Started(play);
+		play.Run(Lose(1, 100));
+		Assert.Contains("[ad] admob interstitial shown", play.Run("wait 1.5", "click ClassicGameController.SkipVideo", "wait 0.6"));
+		Assert.Equal("0", play.Pref("Ads"));
 	}
 
 	[Fact]

@@ -72,6 +72,22 @@ public class GameTests
 	}
 
 	[Fact]
+	public void ALoggedInPlayerBeatingALowOnlineBestKeepsTheHigherSavedOfflineBest()
+	{
+		using var play = new Play("MainMenu");
+		play.Run("wait 0.1", "click GameMenu.OnLoginClick", "alert 1", "wait 0.1");
+		PlayerPrefs.SetInt("100BallzOfflineBestScore", 50);
+		play.Start("Game");
+		GameStateManager.HighScore = 10;
+		play.Run("wait 0.1", "click GameController.OpenDoors", "wait 1");
+		Score(20);
+		Lose(21, 100);
+		play.Run("click GameController.SkipRewardedVideo", "wait 1");
+		Assert.Equal("50", play.Pref("100BallzOfflineBestScore"));
+		Assert.Equal("50", play.Shown("gameOverBestScoreText"));
+	}
+
+	[Fact]
 	public void LevelRisesAfter20Then25Then30BallsUpTo31SpeedingTheCupsAndAddingAColourLeavingEvenLevels()
 	{
 		using var play = NewGame();

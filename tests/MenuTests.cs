@@ -95,6 +95,13 @@ public class MenuTests
 		play.Run("click GameMenu.Return");
 		Assert.Equal("", play.Shown("LoadingText"));
 		Assert.False(exit.activeSelf);
+
+		GameStateManager.isLoadingScores = true;
+		play.Run("click MainMenuScript.HomeButton", "wait 0.1", "click MainMenuScript.LeaderboardButton", "wait 0.1", "click GameMenu.Return");
+		GameStateManager.isLoadingScores = false;
+		play.Run("wait 0.2");
+		Assert.False(menu.leaderboardMenu.activeSelf);
+		Assert.True(menu.homeMenu.activeSelf);
 	}
 
 	[Fact]
