@@ -25,7 +25,7 @@ public class CupScriptMultiplayer : MonoBehaviour {
 
         sounds = PlayerPrefs.GetInt("SoundSettings");
 
-        tempcol = (Color32)pointMesh.color;
+        tempcol = pointMesh.color;
         pointMesh.text = string.Empty;
 
   

@@ -26,11 +26,11 @@ public class CupsController : MonoBehaviour
 
     void FixedUpdate()
     {
-        cup[0].velocity = new Vector2((float)cupSpeed * cupDirection, (float)0);
+        cup[0].velocity = new Vector2(cupSpeed * cupDirection, 0);
 
-        cup[1].velocity = new Vector2((float)cupSpeed * cupDirection, (float)0);
+        cup[1].velocity = new Vector2(cupSpeed * cupDirection, 0);
 
-        cup[2].velocity = new Vector2((float)cupSpeed * cupDirection, (float)0);
+        cup[2].velocity = new Vector2(cupSpeed * cupDirection, 0);
 
     }
 

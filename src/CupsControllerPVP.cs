@@ -52,9 +52,9 @@ public class CupsControllerPVP : MonoBehaviour
     {
         // Velocity is overwritten each step, so any change from collisions is replaced on the next
         // step; cupSpeed 1.5 gives -1.5 for cups 0–2 and +1.5 for cups 3–5.
-        cup[0].velocity = new Vector2(cupSpeed * (int)cupDirection, 0);
-        cup[1].velocity = new Vector2(cupSpeed * (int)cupDirection, 0);
-        cup[2].velocity = new Vector2(cupSpeed * (int)cupDirection, 0);
+        cup[0].velocity = new Vector2(cupSpeed * cupDirection, 0);
+        cup[1].velocity = new Vector2(cupSpeed * cupDirection, 0);
+        cup[2].velocity = new Vector2(cupSpeed * cupDirection, 0);
         cup[3].velocity = new Vector2(cupSpeed, 0);
         cup[4].velocity = new Vector2(cupSpeed, 0);
         cup[5].velocity = new Vector2(cupSpeed, 0);
@@ -95,7 +95,7 @@ public class CupsControllerPVP : MonoBehaviour
             cup.ResetCup();
             // With cupDirection -1 this places the cup at x 6, y -3.26; the player 2 branch
             // mirrors it at x -6, y 3.26.
-            collision.gameObject.transform.position = new Vector3(6 * -(int)cupDirection, -3.26f, 0);
+            collision.gameObject.transform.position = new Vector3(6 * -cupDirection, -3.26f, 0);
         }
 
         if (collision.tag == "CupPlayer2")
@@ -121,7 +121,7 @@ public class CupsControllerPVP : MonoBehaviour
             
             cup.CupChange(colorID[randomInt], randomInt);
             cup.ResetCup();
-            collision.gameObject.transform.position = new Vector3(-6 * -(int)cupDirection, +3.26f, 0);
+            collision.gameObject.transform.position = new Vector3(-6 * -cupDirection, +3.26f, 0);
 
         }
     }

@@ -62,7 +62,7 @@ public class GameControllerReverse : MonoBehaviour {
 		black.pixelInset = new Rect (0, 0, Screen.width, Screen.height);
 		black.enabled = true;
 		
-		Screen.sleepTimeout = (-1);
+		Screen.sleepTimeout = SleepTimeout.NeverSleep;
 		
 		chartboostCount = PlayerPrefs.GetInt ("ChartBOOSTAds");
 		

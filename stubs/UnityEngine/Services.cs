@@ -119,6 +119,11 @@ namespace UnityEngine
 		public static int sleepTimeout;
 	}
 
+	public static class SleepTimeout
+	{
+		public const int NeverSleep = -1;
+	}
+
 	public static class Social
 	{
 		static readonly LocalUser user = new LocalUser();
